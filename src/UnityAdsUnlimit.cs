@@ -1,0 +1,40 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+/// <summary>
+/// Shows a rewarded video. Only a fully watched ad continues the UnlimitMode run on the object
+/// tagged "UnlimitMode".
+/// </summary>
+public class UnityAdsUnlimit : MonoBehaviour
+{
+    private UnlimitMode unlimitMode;
+
+    // Start is called before the first frame update
+    void Start () {
+        unlimitMode = GameObject.FindGameObjectWithTag ("UnlimitMode").GetComponent<UnlimitMode> ();
+    }
+
+    public void ShowRewardedAd () {
+        // If no ad is ready, nothing is shown and no callback runs.
+        if (Advertisement.IsReady ("rewardedVideo")) {
+            var options = new ShowOptions { resultCallback = HandleShowResult };
+            Advertisement.Show ("rewardedVideo", options);
+        }
+    }
+
+    private void HandleShowResult (ShowResult result) {
+        switch (result) {
+            case ShowResult.Finished:
+                Debug.Log ("The ad was successfully shown.");
+                // A skipped or failed ad leaves the warning page up.
+                unlimitMode.Restart ();
+                break;
+            case ShowResult.Skipped:
+                Debug.Log ("The ad was skipped before reaching the end.");
+                break;
+            case ShowResult.Failed:
+                Debug.LogError ("The ad failed to be shown.");
+                break;
+        }
+    }
+}
