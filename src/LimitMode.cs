@@ -97,6 +97,7 @@ public class LimitMode : MonoBehaviour
     public void Restart () {
         // StartToReciprocal was cleared when time ran out. The next touch therefore starts a fresh
         // 3-second countdown, while distance carries over.
+        gameoverPage.SetActive (false);
         limitTime = 3f;
         init = false;
         gameover = false;
