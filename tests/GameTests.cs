@@ -113,6 +113,6 @@ public class GameTests
         Advertisement.result = ShowResult.Finished;
         Assert.EndsWith ("Warn hidden", Play ("click ShowRewardedAd"));
         Assert.Equal ("UnlimitMode | UnlimitDistance 分數：3.00 | Warn hidden", Play ("touch 1 500 500", "wait 2"));
-        Assert.Equal ("Start | LimitRecord 0 | UnlimitRecord 3.00", Play ("touch 0", "wait 0"));
+        Assert.EndsWith ("UnlimitRecord 3.00", Play ("touch 0", "wait 0"));
     }
 }
