@@ -98,6 +98,7 @@ public class LimitMode : MonoBehaviour
         // StartToReciprocal was cleared when time ran out. The next touch therefore starts a fresh
         // 3-second countdown, while distance carries over.
         gameoverPage.SetActive (false);
+        Time.timeScale = 1f;
         limitTime = 3f;
         init = false;
         gameover = false;

@@ -32,7 +32,7 @@ public class UnlimitMode : MonoBehaviour
                 isStart = true;
 
                 if (!init) {
-                    startTime = Time.time;
+                    startTime = Time.time - totalTime;
 
                     nowPosition = Input.mousePosition;
                     previosPosition = nowPosition;
@@ -73,8 +73,8 @@ public class UnlimitMode : MonoBehaviour
     }
 
     /// <summary>
-    /// The next touch resets startTime, so totalTime counts again from there while distance is
-    /// kept.
+    /// The next touch sets startTime back by totalTime, so the seconds held count on from there and
+    /// distance is kept.
     /// </summary>
     public void Restart () {
         warn.SetActive (false);

@@ -77,8 +77,9 @@ public class GameTests
         Assert.EndsWith ("GameoverPage shown", Play ("click ShowRewardedAd", "touch 1 0 0"));
         Assert.Contains ("分數：5.00 | LimitTime -1 |", Play ("touch 1 0 100", "touch 0"));
 
+        // Escape (the back key) at game over pauses; the watched ad also ends that pause.
         Advertisement.result = ShowResult.Finished;
-        Assert.EndsWith ("GameoverPage hidden", Play ("click ShowRewardedAd"));
+        Assert.EndsWith ("GameoverPage hidden", Play ("esc", "click ShowRewardedAd"));
         Assert.EndsWith ("分數：6.00 | LimitTime 3 | GameoverPage hidden", Play ("touch 1 0 0", "touch 1 0 100"));
         Assert.EndsWith ("GameoverPage shown", Play ("wait 4", "wait 0"));
     }
@@ -112,7 +113,7 @@ public class GameTests
 
         Advertisement.result = ShowResult.Finished;
         Assert.EndsWith ("Warn hidden", Play ("click ShowRewardedAd"));
-        Assert.Equal ("UnlimitMode | UnlimitDistance 分數：3.00 | Warn hidden", Play ("touch 1 500 500", "wait 2"));
-        Assert.EndsWith ("UnlimitRecord 3.00", Play ("touch 0", "wait 0"));
+        Assert.Equal ("UnlimitMode | UnlimitDistance 分數：8.00 | Warn hidden", Play ("touch 1 500 500", "wait 2"));
+        Assert.EndsWith ("UnlimitRecord 8.00", Play ("touch 0", "wait 0"));
     }
 }
