@@ -50,7 +50,7 @@ public class LimitMode : MonoBehaviour
 
                 distance += Vector3.Distance (previosPosition, nowPosition);
                 // Pixels divided by 100. For example, 1234 px shows 12.34.
-                scoreText.text = "分數：" + (System.Math.Round ((double) (distance / 100f), 2)).ToString ("#0.00");
+                scoreText.text = "分數：" + System.Math.Round (distance / 100f, 2).ToString ("#0.00");
 
                 previosPosition = nowPosition;
             } else {
@@ -66,7 +66,7 @@ public class LimitMode : MonoBehaviour
                 gameover = true;
                 StartToReciprocal = false;
             }
-            limitTimeText.text = (System.Math.Round (reciprocal - Time.time, 0)).ToString ();
+            limitTimeText.text = System.Math.Round (reciprocal - Time.time, 0).ToString ();
         }
 
         if (Input.GetKeyDown (KeyCode.Escape)) {
@@ -80,8 +80,8 @@ public class LimitMode : MonoBehaviour
         Time.timeScale = 1f;
 
         // Uses the same rounding as the display, so the saved record matches the shown score.
-        if (PlayerPrefs.GetFloat ("LimitRecord") < (float) System.Math.Round ((double) (distance / 100f), 2)) {
-            PlayerPrefs.SetFloat ("LimitRecord", (float) System.Math.Round ((double) (distance / 100f), 2));
+        if (PlayerPrefs.GetFloat ("LimitRecord") < (float) System.Math.Round (distance / 100f, 2)) {
+            PlayerPrefs.SetFloat ("LimitRecord", (float) System.Math.Round (distance / 100f, 2));
         }
 
         SceneManager.LoadScene ("Start");

@@ -45,7 +45,7 @@ public class UnlimitMode : MonoBehaviour
 
                 distance += Vector3.Distance (previosPosition, nowPosition);
                 // For example, 5.2 s held and 12300 px dragged gives 5.2 + 1.23 = 6.43.
-                scoreText.text = "分數：" + (totalTime + (float) System.Math.Round ((double) (distance / 10000f), 2)).ToString ("#0.00");
+                scoreText.text = "分數：" + (totalTime + (float) System.Math.Round (distance / 10000f, 2)).ToString ("#0.00");
 
                 previosPosition = nowPosition;
             }
@@ -55,8 +55,8 @@ public class UnlimitMode : MonoBehaviour
             if (!isWatchedAds) {
                 warn.SetActive (true);
             } else {
-                if (PlayerPrefs.GetFloat ("UnlimitRecord") < totalTime + (float) System.Math.Round ((double) (distance / 10000f), 2)) {
-                    PlayerPrefs.SetFloat ("UnlimitRecord", totalTime + (float) System.Math.Round ((double) (distance / 10000f), 2));
+                if (PlayerPrefs.GetFloat ("UnlimitRecord") < totalTime + (float) System.Math.Round (distance / 10000f, 2)) {
+                    PlayerPrefs.SetFloat ("UnlimitRecord", totalTime + (float) System.Math.Round (distance / 10000f, 2));
                 }
 
                 SceneManager.LoadScene ("Start");
@@ -86,8 +86,8 @@ public class UnlimitMode : MonoBehaviour
 
     public void Leave () {
         // Saves only when the score beats the stored record.
-        if (PlayerPrefs.GetFloat ("UnlimitRecord") < totalTime + (float) System.Math.Round ((double) (distance / 10000f), 2)) {
-            PlayerPrefs.SetFloat ("UnlimitRecord", totalTime + (float) System.Math.Round ((double) (distance / 10000f), 2));
+        if (PlayerPrefs.GetFloat ("UnlimitRecord") < totalTime + (float) System.Math.Round (distance / 10000f, 2)) {
+            PlayerPrefs.SetFloat ("UnlimitRecord", totalTime + (float) System.Math.Round (distance / 10000f, 2));
         }
 
         SceneManager.LoadScene ("Start");
