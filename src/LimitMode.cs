@@ -12,7 +12,7 @@ public class LimitMode : MonoBehaviour
     public float limitTime = 10f;
 
     private Text scoreText, limitTimeText;
-    private Vector3 previosPosition, nowPosition;
+    private Vector3 previousPosition, nowPosition;
     private bool init, gameover, StartToReciprocal, isWatchedAds;
     private float distance, timer, reciprocal;
 
@@ -33,7 +33,7 @@ public class LimitMode : MonoBehaviour
                 // between lifts adds no distance.
                 if (!init) {
                     nowPosition = Input.mousePosition;
-                    previosPosition = nowPosition;
+                    previousPosition = nowPosition;
 
                     // Only the first touch starts the clock. Lifting and touching again keeps the
                     // same countdown running.
@@ -48,11 +48,11 @@ public class LimitMode : MonoBehaviour
                     nowPosition = Input.mousePosition;
                 }
 
-                distance += Vector3.Distance (previosPosition, nowPosition);
+                distance += Vector3.Distance (previousPosition, nowPosition);
                 // Pixels divided by 100. For example, 1234 px shows 12.34.
                 scoreText.text = "分數：" + System.Math.Round (distance / 100f, 2).ToString ("#0.00");
 
-                previosPosition = nowPosition;
+                previousPosition = nowPosition;
             } else {
                 init = false;
             }

@@ -12,7 +12,7 @@ public class UnlimitMode : MonoBehaviour
     public GameObject warn;
 
     private Text scoreText;
-    private Vector3 previosPosition, nowPosition;
+    private Vector3 previousPosition, nowPosition;
     private bool isStart, init, gameover, isWatchedAds;
     private float distance, totalTime, startTime;
 
@@ -35,7 +35,7 @@ public class UnlimitMode : MonoBehaviour
                     startTime = Time.time - totalTime;
 
                     nowPosition = Input.mousePosition;
-                    previosPosition = nowPosition;
+                    previousPosition = nowPosition;
                     init = true;
                 } else {
                     totalTime = Time.time - startTime;
@@ -43,11 +43,11 @@ public class UnlimitMode : MonoBehaviour
                     nowPosition = Input.mousePosition;
                 }
 
-                distance += Vector3.Distance (previosPosition, nowPosition);
+                distance += Vector3.Distance (previousPosition, nowPosition);
                 // For example, 5.2 s held and 12300 px dragged gives 5.2 + 1.23 = 6.43.
                 scoreText.text = "分數：" + (totalTime + (float) System.Math.Round (distance / 10000f, 2)).ToString ("#0.00");
 
-                previosPosition = nowPosition;
+                previousPosition = nowPosition;
             }
         } else {
             // Before any ad, this shows the warning and waits. After one rewarded continue, the
