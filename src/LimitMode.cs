@@ -13,14 +13,14 @@ public class LimitMode : MonoBehaviour
 
     private Text scoreText, limitTimeText;
     private Vector3 previousPosition, nowPosition;
-    private bool init, gameover, StartToReciprocal, isWatchedAds;
-    private float distance, timer, reciprocal;
+    private bool init, gameover, countingDown, isWatchedAds;
+    private float distance, timer, endTime;
 
     // Start is called before the first frame update
     void Start () {
         scoreText = GameObject.FindGameObjectWithTag ("LimitDistance").GetComponent<Text> ();
         limitTimeText = GameObject.FindGameObjectWithTag ("LimitTime").GetComponent<Text> ();
-        reciprocal = limitTime;
+        endTime = limitTime;
 
         gameoverPage.SetActive (false);
     }
@@ -37,13 +37,13 @@ public class LimitMode : MonoBehaviour
 
                     // Only the first touch starts the clock. Lifting and touching again keeps the
                     // same countdown running.
-                    if (!StartToReciprocal) {
+                    if (!countingDown) {
                         timer = Time.time;
-                        reciprocal = Time.time + limitTime;
+                        endTime = Time.time + limitTime;
                     }
 
                     init = true;
-                    StartToReciprocal = true;
+                    countingDown = true;
                 } else {
                     nowPosition = Input.mousePosition;
                 }
@@ -60,13 +60,13 @@ public class LimitMode : MonoBehaviour
             gameoverPage.SetActive (true);
         }
 
-        if (StartToReciprocal) {
+        if (countingDown) {
             // Time.time stops while timeScale is 0, so the Escape pause also halts the countdown.
             if (Time.time - timer > limitTime) {
                 gameover = true;
-                StartToReciprocal = false;
+                countingDown = false;
             }
-            limitTimeText.text = System.Math.Round (reciprocal - Time.time, 0).ToString ();
+            limitTimeText.text = System.Math.Round (endTime - Time.time, 0).ToString ();
         }
 
         if (Input.GetKeyDown (KeyCode.Escape)) {
@@ -95,7 +95,7 @@ public class LimitMode : MonoBehaviour
     }
 
     public void Restart () {
-        // StartToReciprocal was cleared when time ran out. The next touch therefore starts a fresh
+        // countingDown was cleared when time ran out. The next touch therefore starts a fresh
         // 3-second countdown, while distance carries over.
         gameoverPage.SetActive (false);
         Time.timeScale = 1f;
